@@ -151,7 +151,7 @@ public class Adept : MonoBehaviour {
 
     private void OnMouseUpAsButton()
     {
-        if (GameManager.instance.currentState == GameManager.GameState.InMinigame)
+        if (GameManager.instance.currentState == GameManager.GameState.InRitual)
         {
             // In minigame
             // Play song again

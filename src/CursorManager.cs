@@ -14,7 +14,7 @@ public class CursorManager : MonoBehaviour {
     {
         
 
-        if(GameManager.instance.currentState == GameManager.GameState.InMinigame)
+        if(GameManager.instance.currentState == GameManager.GameState.InRitual)
         {
             // A zero-direction 2D raycast tests only the point under the mouse; adepts need a 2D
             // collider and the Adept tag.
