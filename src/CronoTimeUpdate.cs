@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Countdown text for the minigame; it hides itself when a ritual ends.
+/// Countdown text for the minigame; it shows itself when the minigame begins and hides itself when a
+/// ritual ends.
 /// </summary>
 public class CronoTimeUpdate : MonoBehaviour {
 
@@ -11,6 +12,7 @@ public class CronoTimeUpdate : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		RitualManager.instance.OnEndRitual += HideMe;
+		GameManager.instance.OnRitualBegin += ShowMe;
 		// Starts hidden after subscribing, so HideMe stays registered while the object is
 		// inactive.
 		gameObject.SetActive (false);

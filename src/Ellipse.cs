@@ -134,13 +134,17 @@ public class Ellipse : MonoBehaviour
 	public CheckPoint GetFreeEllipseCkpt(Vector3 adeptPos)
 	{
 		float minDistance = float.MaxValue;
+		CheckPoint nearest = null;
 		foreach (CheckPoint chckpt in adeptPoints)
 		{
 			float distance = (chckpt.transform.position - adeptPos).magnitude;
 			if (distance < minDistance)
+			{
 				minDistance = distance;
+				nearest = chckpt;
+			}
 		}
-		return new CheckPoint();
+		return nearest;
 	}
 
 	/// <summary>
