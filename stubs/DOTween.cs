@@ -84,11 +84,12 @@ namespace DG.Tweening
     // A Catmull-Rom path from where the target stands through the waypoints
     public class PathTweener : Tweener
     {
-        internal Transform t;
         internal Vector3[] waypoints;
         List<Vector3> p;
         bool closed;
         float lookAhead;
+
+        Transform t => (Transform)target;
 
         public PathTweener SetOptions(bool closePath) { closed = closePath; return this; }
 
@@ -187,7 +188,7 @@ namespace DG.Tweening
             Make(t, endValue, duration, () => t.eulerAngles, v => t.eulerAngles = v, Vector3.Lerp, (a, b) => a + b);
 
         public static PathTweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType) =>
-            DOTween.Add(new PathTweener { t = t, target = t, waypoints = path, duration = duration });
+            DOTween.Add(new PathTweener { target = t, waypoints = path, duration = duration });
 
         public static TweenerCore<Color> DOColor(this Material m, Color endValue, float duration) =>
             Make(m, endValue, duration, () => m.color, c => m.color = c, Color.Lerp, (a, b) => a + b);
