@@ -10,6 +10,7 @@ public class AdeptChainTest : MonoBehaviour {
 	}
 
 	public void UIremoveAdept () {
+		if (FindObjectsOfType<Adept>().Length == 0) return;
 		// Picks a random live adept; Random.Range with int bounds excludes the upper bound.
 		AdeptFactory.instance.KillAdept(FindObjectsOfType<Adept>()[Random.Range (0, FindObjectsOfType<Adept>().Length)]);
 	}

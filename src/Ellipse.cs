@@ -81,13 +81,13 @@ public class Ellipse : MonoBehaviour
 	public Vector3 GetEntryPoint(Vector3 adeptPos)
 	{
 		// Returns the point on the ellipse in the direction of the adept from the fire; Acos only
-		// gives 0..pi, so the sign of y chooses the lower half.
+		// gives 0..pi, so the sign of the direction's y chooses the lower half.
 		Vector3 dir = adeptPos - fire.transform.position;
 		int arccosinvert = 1;
 		Vector3 v2 = new Vector3(1, 0, 0);
 		float dot = Vector3.Dot(dir, v2);
 		float angle = Mathf.Acos(dot / ((dir).magnitude * v2.magnitude));
-		if (adeptPos.y < 0)
+		if (dir.y < 0)
 			arccosinvert = -1;
 		
 		return new Vector3(Mathf.Cos(angle * arccosinvert) * radius * skewX, Mathf.Sin(angle * arccosinvert) * radius * skewY, 0);
@@ -157,9 +157,8 @@ public class Ellipse : MonoBehaviour
 			newangle = angle;
 		else
 		{
-			// Integer division happens first, then 1 is added; with 6 checkpoints this gives 60 +
-			// 1 = 61.
-			float ouangle = 360 / currentId + 1;
+			// Evenly spaced: with 6 checkpoints this gives 60.
+			float ouangle = 360f / currentId;
 			newangle = angle + ouangle * chkptId;
 		}
 		float x = Mathf.Sin((angle * direction) - (newangle * 0.017453292f)) * skewX * radius;

@@ -120,6 +120,7 @@ public class MinigameManager: MonoBehaviour {
 	}
 
 	public void StopTimer() {
+		CancelInvoke ("StartTimerDelayed");
 		timerOn = false;
 	}
 

@@ -191,9 +191,8 @@ public class RitualManager : MonoBehaviour {
 
 	private void FinalizeRitual(bool won = false) {
 		Debug.Log ("FINALIZING RITUAL!");
-		// The state goes back to WaitingForRitual now, but the wow bar and ellipse only resume two
-		// seconds later in ResumeGame.
-		GameManager.instance.ExitRitual();
+		// The state goes back to WaitingForRitual two seconds later in ResumeGame, with the wow bar
+		// and ellipse.
 		
 		if (won) {
 			foreach (Adept adept in FindObjectsOfType<Adept>()) {
@@ -211,6 +210,8 @@ public class RitualManager : MonoBehaviour {
 	}
 
 	private void ResumeGame() {
+		GameManager.instance.ExitRitual();
+
 		//resume wow bar
 		GameManager.instance.ResumeWowBar();
 

@@ -14,10 +14,11 @@ public class Ritual_Fertility : Ritual {
 		Debug.Log ("RITUAL FERTILITY!");
 		
 		Adept[] adepts = FindObjectsOfType<Adept>();
+		if (adepts.Length < 2) yield break;
 		Adept adept1 = RandomUtilities.UniformFromList<Adept> (adepts);
 		Adept adept2 = null;
 
-		// Loops forever unless there are at least two distinct adepts.
+		// Draws until the second adept differs from the first.
 		while(true) {
 			adept2 = RandomUtilities.UniformFromList<Adept> (adepts);
 			if (adept2 != adept1) break;

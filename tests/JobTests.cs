@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -146,7 +147,7 @@ public class JobTests
         Assert.NotNull(Find("RainEffect"));
         Do("wait 2");
         Assert.Null(Find("RainEffect"));
-        Assert.Equal(State.WaitingForRitual, Game.currentState);
+        Assert.Equal(State.FinishingRitual, Game.currentState);
         Assert.All(Adepts, a => Assert.Equal("Awe", a.animator.state));
         Assert.True(Sound("effect_ooooh").isPlaying);
         Assert.Equal(0, Ellipse.instance.speed);
@@ -156,6 +157,13 @@ public class JobTests
         Assert.Equal(-7, Find("LanceDanceComboGroup").transform.position.y, 2);
         Assert.Equal(-4, Find("RitualsLance").transform.position.y, 2);
         Assert.True(Game.wowBarValue < 0.5f + rain.goodWow);
+
+        // Matched before the countdown starts: it never starts, so no timeout follows
+        Game.wowTimeBeforeExplosion = float.MaxValue;
+        Do("press Rain");
+        MatchSequence();
+        Do("wait 12.5");
+        Assert.Equal(State.WaitingForRitual, Game.currentState);
     }
 
     [Fact]
@@ -172,7 +180,7 @@ public class JobTests
         Do("wait 1.5");
         Assert.Equal(7, Adepts.Length);
 
-        Do("key E", "key I", "wait 1.5");
+        Do("wait 2", "key E", "key I", "wait 1.5");
         Assert.NotNull(Find("DivineEffect"));
         Assert.Equal(0, Find("AmbientLight").GetComponent<Light>().intensity);
         Assert.Equal(Color.cyan, Find("FireLight").GetComponent<Light>().color);
@@ -180,9 +188,17 @@ public class JobTests
         Assert.Null(Find("DivineEffect"));
         Assert.Equal(0.7f, Find("AmbientLight").GetComponent<Light>().intensity);
 
-        Do("key R", "key I", "wait 1.5");
+        Do("wait 2", "key R", "key I", "wait 1.5");
         Assert.NotNull(Find("ThunderEffect"));
         Assert.True(Sound("effect_thunder").isPlaying);
+
+        // One adept left: fertility has no pair to send off, and the game goes on
+        Game.wowTimeBeforeExplosion = float.MaxValue;
+        Do("wait 4");
+        foreach (var a in Adepts.Skip(1)) AdeptFactory.instance.KillAdept(a);
+        Assert.True(Task.Run(() => Do("key W", "key I", "wait 3.5")).Wait(10000));
+        Assert.Single(Adepts);
+        Assert.Equal(State.WaitingForRitual, Game.currentState);
     }
 
     [Fact]
@@ -199,7 +215,9 @@ public class JobTests
         Assert.Equal(0.5f + rain.badWow, Game.wowBarValue, 4);
         Assert.All(Adepts, a => Assert.Equal("Fire", a.animator.state));
         Assert.True(Sound("effect_hmm").isPlaying);
-        Do("wait 2");
+        // A ritual key before play resumes starts nothing
+        Do("key R", "wait 2");
+        Assert.Equal(State.WaitingForRitual, Game.currentState);
         Assert.Null(Find("Countdown"));
         Assert.Equal(0.005f, Ellipse.instance.speed);
     }
@@ -227,7 +245,7 @@ public class JobTests
         Assert.False(victim);
         Assert.Equal(0, survivor.targetCheckpoint.id);
         Assert.Single(Ellipse.instance.adeptPoints);
-        Do("key Q");
+        Do("wait 2.5", "key Q");
         Click(survivor);
         Do("wait 2.5");
         Assert.Equal("GameOver", Scene);
@@ -300,7 +318,7 @@ public class JobTests
         Assert.Equal("hand", Cursor.texture.name);
         Do("move 6 -6");
         Assert.Equal("normal", Cursor.texture.name);
-        Do("key I", "wait 4", "key Q");
+        Do("key I", "wait 5.5", "key Q");
         Move(Adepts[0]);
         Assert.Equal("blade", Cursor.texture.name);
     }
@@ -403,7 +421,7 @@ public class JobTests
         Game.wowBarValue = 0.5f;
         Do("wait 1.1");
         Assert.Equal(0.5f + rain.badWow, Game.wowBarValue, 4);
-        Assert.Equal(State.WaitingForRitual, Game.currentState);
+        Assert.Equal(State.FinishingRitual, Game.currentState);
         Assert.All(Adepts, a => Assert.Equal("Fire", a.animator.state));
         Assert.Null(Find("RainEffect"));
     }
