@@ -158,11 +158,11 @@ public class Ellipse : MonoBehaviour
 		else
 		{
 			// Evenly spaced: with 6 checkpoints this gives 60.
-			float ouangle = 360f / currentId;
-			newangle = angle + ouangle * chkptId;
+			float stepAngle = 360f / currentId;
+			newangle = angle + stepAngle * chkptId;
 		}
-		float x = Mathf.Sin((angle * direction) - (newangle * 0.017453292f)) * skewX * radius;
-		float z = Mathf.Cos((angle * direction) - (newangle * 0.017453292f)) * skewY * radius;
+		float x = Mathf.Sin((angle * direction) - (newangle * Mathf.Deg2Rad)) * skewX * radius;
+		float z = Mathf.Cos((angle * direction) - (newangle * Mathf.Deg2Rad)) * skewY * radius;
 		// The ellipse's vertical coordinate is written to both y and z.
 		return new Vector3(x, z, z);
 	}
