@@ -18,7 +18,7 @@ public class CursorManager : MonoBehaviour {
         {
             // A zero-direction 2D raycast tests only the point under the mouse; adepts need a 2D
             // collider and the Adept tag.
-            RaycastHit2D hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
             if (hit && hit.collider.gameObject.CompareTag("Adept"))
             {
                 Cursor.SetCursor(handCursor, Vector2.zero, CursorMode.Auto);
@@ -29,7 +29,7 @@ public class CursorManager : MonoBehaviour {
         }
         else if(GameManager.instance.currentState == GameManager.GameState.InRitual_Sacrifice)
         {
-            RaycastHit2D hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
             if (hit && hit.collider.gameObject.CompareTag("Adept"))
             {
                 Cursor.SetCursor(bladeCursor, Vector2.zero, CursorMode.Auto);

@@ -18,7 +18,7 @@ public class Paths : MonoBehaviour {
 	{
 		// SetOptions(true) closes the path; with infinite loops and linear ease the motion repeats
 		// at an even pace.
-		Tween t = target.DOPath(waypoints, 4, pathType)
+		target.DOPath(waypoints, 4, pathType)
 			.SetOptions(true)
 			.SetLookAt(.001f)
 			.SetEase(Ease.Linear)
