@@ -84,9 +84,9 @@ public class Ellipse : MonoBehaviour
 		// gives 0..pi, so the sign of the direction's y chooses the lower half.
 		Vector3 dir = adeptPos - fire.transform.position;
 		int arccosinvert = 1;
-		Vector3 v2 = new Vector3(1, 0, 0);
+		Vector3 v2 = Vector3.right;
 		float dot = Vector3.Dot(dir, v2);
-		float angle = Mathf.Acos(dot / ((dir).magnitude * v2.magnitude));
+		float angle = Mathf.Acos(dot / (dir.magnitude * v2.magnitude));
 		if (dir.y < 0)
 			arccosinvert = -1;
 		
