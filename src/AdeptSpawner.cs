@@ -5,7 +5,7 @@ public class AdeptSpawner : MonoBehaviour {
     private Transform[] spawnPoints;
     public Transform spawnPoint;
 
-    int CONT = 0;
+    int spawnIndex = 0;
 
     void Awake()
     {
@@ -15,13 +15,13 @@ public class AdeptSpawner : MonoBehaviour {
 
 	public void SpawnAdept(Adept adept)
     {
-        Transform nextSpawnPoint = spawnPoints[CONT];
-        CONT++;
+        Transform nextSpawnPoint = spawnPoints[spawnIndex];
+        spawnIndex++;
         // The index wraps to 0 after the last entry; the array includes this object's own
         // transform.
-        if (CONT == spawnPoints.Length)
+        if (spawnIndex == spawnPoints.Length)
         {
-            CONT = 0;
+            spawnIndex = 0;
         }
 
         adept.transform.position = spawnPoint.position;
