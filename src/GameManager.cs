@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour {
 		for (int i = 0; i < startingAdepts; i++) {
 			AdeptFactory.instance.CreateAdept();
 		}
-		wowBarValue = 1f;
+		wowBarValue = wowBarStartValue;
 		// Both game-over handlers are subscribed here, so any GameOver call loads the GameOver
 		// scene.
 		OnGameOverWow += OnGameOverWowHandler;
